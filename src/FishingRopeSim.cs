@@ -139,7 +139,7 @@ public class FishingRopeSim : MonoBehaviour
 
             switch (fishReelingControls.state)
             {
-                case FishingReelingControls.States.Pulling:
+                case FishingReelingControls.FishingState.Take:
                     break;
                 default:
                     break;

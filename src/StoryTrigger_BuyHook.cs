@@ -7,6 +7,11 @@ public class StoryTrigger_BuyHook : MonoBehaviour
 {
     public List<Conversation> unlockStoriesOnBuyHook = new List<Conversation>();
     private void OnEnable() {
+        PlayerHookManager.instance.OnSetHook.AddListener(OnBuyHook);
+    }
+
+    private void OnDisable() {
+        PlayerHookManager.instance.OnSetHook.RemoveListener(OnBuyHook);
     }
 
     void OnBuyHook() {
