@@ -95,7 +95,15 @@ public static class Host
                 if (!Set(go, words[2], words[3])) return;
                 break;
             default:
-                Console.WriteLine(go == null && words.Length > 1 && words[0] != "wait" ? "unknown name " + arg : "unknown command: " + line);
+                Console.WriteLine(words[0] switch
+                {
+                    "hold" or "release" or "press" => "unknown key " + arg,
+                    "wait" => "usage: wait SECONDS",
+                    "inspect" or "button" or "set" when go == null => "unknown name " + arg,
+                    "button" => "usage: button NAME METHOD",
+                    "set" => "usage: set NAME FIELD VALUE",
+                    _ => "unknown command: " + line
+                });
                 return;
         }
         Step(1);

@@ -68,7 +68,7 @@ public class TownWaterSwitcherManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 0 to 1: rises while the mouse button is held on the water, falls back when it is let go.
+    /// 0 to 1: rises while the mouse button is held on the water, back to 0 when it is let go.
     /// </summary>
     public float GetPeeking()
     {
@@ -77,7 +77,13 @@ public class TownWaterSwitcherManager : MonoBehaviour
 
     private void Update()
     {
-        var peekTarget = state == States.Water && Input.GetKey(KeyCode.Mouse0) ? 1f : 0f;
-        peeking = Mathf.MoveTowards(peeking, peekTarget, peekSpeed * Time.deltaTime);
+        if (state == States.Water && Input.GetKey(KeyCode.Mouse0))
+        {
+            peeking = Mathf.MoveTowards(peeking, 1f, peekSpeed * Time.deltaTime);
+        }
+        else
+        {
+            peeking = 0f;
+        }
     }
 }
