@@ -89,11 +89,18 @@ public static class Host
                     Console.WriteLine(arg + " has no debug button " + words[2]);
                     return;
                 }
-                EditorButton(target, words[2]).Invoke(target, null);
-                break;
+                try
+                {
+                    EditorButton(target, words[2]).Invoke(target, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Console.WriteLine(words[2] + " failed: " + e.InnerException.Message);
+                }
+                return;
             case "set" when go != null && words.Length == 4:
-                if (!Set(go, words[2], words[3])) return;
-                break;
+                Set(go, words[2], words[3]);
+                return;
             default:
                 Console.WriteLine(words[0] switch
                 {
@@ -121,24 +128,22 @@ public static class Host
         .GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
         .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))).ToArray();
 
-    static bool Set(GameObject go, string name, string text)
+    static void Set(GameObject go, string name, string text)
     {
         var c = go.GetComponents().FirstOrDefault(c => InspectorFields(c).Any(f => f.Name == name));
         if (c == null)
         {
             Console.WriteLine(go.name + " has no field " + name);
-            return false;
+            return;
         }
         var field = InspectorFields(c).First(f => f.Name == name);
         try
         {
             field.SetValue(c, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, text, true) : Convert.ChangeType(text, field.FieldType, Inv));
-            return true;
         }
         catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
         {
             Console.WriteLine("cannot set " + name + " to " + text);
-            return false;
         }
     }
 
@@ -193,7 +198,7 @@ public static class Host
         float f => F(f),
         string s => "\"" + s + "\"",
         IEnumerable list => "[" + string.Join("; ", list.Cast<object>().Select(Value)) + "]",
-        _ when v.GetType().IsDefined(typeof(SerializableAttribute)) && v.GetType().IsClass =>
+        _ when v.ToString() == v.GetType().FullName && v.GetType().GetFields().Length > 0 =>
             "{" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + " " + Value(f.GetValue(v)))) + "}",
         _ => Convert.ToString(v, Inv)
     };

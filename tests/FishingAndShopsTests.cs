@@ -86,6 +86,7 @@ public class FishingAndShopsTests : GameTest
 
         Assert.Equal(40, line.Count);
         Do("set Rope linePoints 11");
+        Wait(0.05f);
         Assert.Equal(11, line.Count);
         Assert.Equal(rope.start.position.y, Y(0), 3);
         Assert.Equal(rope.end.position.y, Y(10), 3);

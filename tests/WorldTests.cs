@@ -84,6 +84,7 @@ public class WorldTests : GameTest
         var sign = Get<TextMesh>("Sign");
         sign.color = new Color(0.5f, 0.25f, 1f);
         Do("set Sign _alpha 0.25");
+        Wait(0.05f);
         Assert.Equal(new Color(0.5f, 0.25f, 1f, 0.25f), sign.color);
     }
 
@@ -102,7 +103,6 @@ public class WorldTests : GameTest
     public void TheEditorsDebugButtonsAndFieldsWork()
     {
         var music = Get<MusicManager>("Music");
-        music.enabled = false;
         music.musics.Clear();
         Do("button Music GetFromChilds");
         Assert.Equal(new[] { "TownMusic", "FishingMusic", "PeekingMusic" }, music.musics.Select(m => m.name));
@@ -127,9 +127,11 @@ public class WorldTests : GameTest
         Do("button Hero Restart");
         Assert.Equal(new[] { "Restart" }, animator.triggers);
         Do("set Hero _throw true");
+        Wait(0.05f);
         Assert.Contains("Throw", animator.triggers);
         animator.ResetTrigger("Throw");
         Do("set Hero _reelIn true");
+        Wait(0.05f);
         Assert.Equal(new[] { "ReelIn", "Restart" }, animator.triggers.OrderBy(t => t));
 
         Get<Image>("GoldenHookImage").color = new Color(1f, 0f, 0f);
