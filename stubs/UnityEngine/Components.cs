@@ -53,7 +53,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = new Color(1, 1, 1);
     }
 
