@@ -83,7 +83,7 @@ public static class Host
                 Inspect(go);
                 return;
             case "button" when go != null && words.Length == 3:
-                var target = go.GetComponents().FirstOrDefault(c => EditorButton(c, words[2]) != null);
+                var target = go.GetComponents<Component>().FirstOrDefault(c => EditorButton(c, words[2]) != null);
                 if (target == null)
                 {
                     Console.WriteLine(arg + " has no debug button " + words[2]);
@@ -122,15 +122,13 @@ public static class Host
         return method != null && (method.IsDefined(typeof(DebugButtonAttribute)) || method.IsDefined(typeof(ContextMenu))) ? method : null;
     }
 
-    static Component[] GetComponents(this GameObject go) => go.transform.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go).ToArray();
-
     static FieldInfo[] InspectorFields(Component c) => c.GetType()
         .GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
         .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))).ToArray();
 
     static void Set(GameObject go, string name, string text)
     {
-        var c = go.GetComponents().FirstOrDefault(c => InspectorFields(c).Any(f => f.Name == name));
+        var c = go.GetComponents<Component>().FirstOrDefault(c => InspectorFields(c).Any(f => f.Name == name));
         if (c == null)
         {
             Console.WriteLine(go.name + " has no field " + name);
@@ -160,7 +158,7 @@ public static class Host
         Console.WriteLine(header);
         foreach (var go in Engine.AllObjects.Where(g => g.activeInHierarchy))
         {
-            var parts = go.GetComponents().Select(Describe).Where(p => p != null).ToList();
+            var parts = go.GetComponents<Component>().Select(Describe).Where(p => p != null).ToList();
             if (parts.Count > 0) Console.WriteLine("  " + go.name + ": " + string.Join(", ", parts));
         }
     }
@@ -185,7 +183,7 @@ public static class Host
     static void Inspect(GameObject go)
     {
         Console.WriteLine($"{go.name}: position {go.transform.position}, scale {go.transform.localScale}, " + (go.activeInHierarchy ? "active" : "inactive"));
-        foreach (var c in go.GetComponents().Where(c => !(c is Transform)))
+        foreach (var c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", InspectorFields(c).Select(f => f.Name + " " + Value(f.GetValue(c)))));
         }
