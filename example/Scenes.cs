@@ -153,7 +153,7 @@ public static class Scenes
         shopHook.moneyDisplay = Obj("HookShopMoney", hookUI).AddComponent<Text>();
         HookItem("BetterHook", hookUI, "Better hook", 10, new Color(0.2f, 0.4f, 1f), HookData.HookType.Better, 1.5f);
         HookItem("GoldenHook", hookUI, "Golden hook", 30, new Color(1f, 0.85f, 0f), HookData.HookType.Golden, 2f);
-        shopHook.GetFromChildre();
+        shopHook.GetFromChildren();
         shopHook.shopkeeperSayThing = Shopkeeper("HookShopkeeper", hookShop, Id.HookShopkeeper,
             Line(Id.HookShopkeeper, "Hooks! Shiny hooks!"), Line(Id.HookShopkeeper, "A better hook, a better catch."));
 

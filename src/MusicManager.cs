@@ -21,7 +21,7 @@ public class MusicManager : MonoBehaviour
     public SmartSound peekingMusic;
 
     [DebugButton]
-    void GetFromChilds()
+    void GetFromChildren()
     {
         musics = GetComponentsInChildren<SmartSound>().ToList();
     }

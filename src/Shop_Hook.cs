@@ -34,7 +34,7 @@ public class Shop_Hook : MonoBehaviour
     public List<HookShopItemUI> hooksToBuy = new List<HookShopItemUI>();
 
     [DebugButton]
-    public void GetFromChildre() {
+    public void GetFromChildren() {
         hooksToBuy.Clear();
         hooksToBuy.AddRange(GetComponentsInChildren<HookShopItemUI>(true));
     }

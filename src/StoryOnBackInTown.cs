@@ -34,7 +34,7 @@ public class StoryOnBackInTown : MonoBehaviour
     }
 
     [DebugButton]
-    public void GetFromChil() {
+    public void GetFromChildren() {
         randomConvo.Clear();
         randomConvo.AddRange(GetComponentsInChildren<Conversation>());
     }

@@ -104,7 +104,7 @@ public class WorldTests : GameTest
     {
         var music = Get<MusicManager>("Music");
         music.musics.Clear();
-        Do("button Music GetFromChilds");
+        Do("button Music GetFromChildren");
         Assert.Equal(new[] { "TownMusic", "FishingMusic", "PeekingMusic" }, music.musics.Select(m => m.name));
         Do("button Music SetMusic_Tavern");
         Assert.Same(music.fishingMusic, music.targetMusic);
@@ -113,11 +113,11 @@ public class WorldTests : GameTest
 
         var shop = Get<Shop_Hook>("HookShop");
         shop.hooksToBuy.Clear();
-        Do("button HookShop GetFromChildre");
+        Do("button HookShop GetFromChildren");
         Assert.Equal(new[] { "BetterHook", "GoldenHook" }, shop.hooksToBuy.Select(h => h.name));
         var back = Get<StoryOnBackInTown>("BackInTown");
         back.randomConvo.Clear();
-        Do("button BackInTown GetFromChil");
+        Do("button BackInTown GetFromChildren");
         Assert.Equal(new[] { "GullWelcome", "CrabGrumble" }, back.randomConvo.Select(c => c.name));
 
         var animator = Get<Animator>("Hero");
