@@ -19,7 +19,7 @@ public class DialogueItemSO : ScriptableObject
     }
 
     [ContextMenu("Create DialogueItems in cur folder")]
-    public void CreateSgitz()
+    public void CreateDialogueItems()
     {
     }
     
