@@ -184,16 +184,16 @@ public class FishingReelingControls : MonoBehaviour
                 // starting with it.
                 StartCoroutine(pTween.Wait(toSayWhenNotCatchingFishDelay, () =>
                 {
-                    var chattingPersonName = toSayWhenNotCatchingFish.Random();
-                    heroChatting.SayMessage(chattingPersonName.text, chattingPersonName.audio, null);
+                    var dialogueItem = toSayWhenNotCatchingFish.Random();
+                    heroChatting.SayMessage(dialogueItem.text, dialogueItem.audio, null);
                 }));
             }
             else if (curFish != null)
             {
                 StartCoroutine(pTween.Wait(toSayWhenYesCatchingFishDelay, () =>
                 {
-                    var chattingPersonName = toSayWhenCatchingFish.Random();
-                    heroChatting.SayMessage(chattingPersonName.text, chattingPersonName.audio, null);
+                    var dialogueItem = toSayWhenCatchingFish.Random();
+                    heroChatting.SayMessage(dialogueItem.text, dialogueItem.audio, null);
                 }));
             }
         }
