@@ -34,15 +34,15 @@ public class WobbleAnim : MonoBehaviour
 
 	public void ResetInitPos()
 	{
-		initRot = base.transform.eulerAngles;
-		initPos = base.transform.position;
+		initRot = transform.eulerAngles;
+		initPos = transform.position;
 	}
 
 	private void OnEnable()
 	{
 		// Captures the base pose each time the component is enabled, before phases are randomized.
-		initRot = base.transform.eulerAngles;
-		initPos = base.transform.position;
+		initRot = transform.eulerAngles;
+		initPos = transform.position;
 		if (randomizePosPhase)
 		{
 			posPhase = new Vector3(Random.value, Random.value, Random.value);
@@ -57,27 +57,27 @@ public class WobbleAnim : MonoBehaviour
 	{
 		// Phase is scaled by PI, so a random phase of 0 to 1 shifts each axis by up to PI in curve
 		// time. Position uses posCurve, rotation uses a sine.
-		Vector3 vector = new Vector3(posCurve.Evaluate(Time.time * posSpeed.x + posPhase.x * (float)System.Math.PI) * pos.x, posCurve.Evaluate(Time.time * posSpeed.y + posPhase.y * (float)System.Math.PI) * pos.y, posCurve.Evaluate(Time.time * posSpeed.z + posPhase.z * (float)System.Math.PI) * pos.z);
-		Vector3 vector2 = new Vector3(Mathf.Sin(Time.time * rotSpeed.x + rotPhase.x * (float)System.Math.PI) * rot.x + rotOffset.x, Mathf.Sin(Time.time * rotSpeed.y + rotPhase.y * (float)System.Math.PI) * rot.y + rotOffset.y, Mathf.Sin(Time.time * rotSpeed.z + rotPhase.z * (float)System.Math.PI) * rot.z + rotOffset.z);
+		Vector3 posWobble = new Vector3(posCurve.Evaluate(Time.time * posSpeed.x + posPhase.x * PI) * pos.x, posCurve.Evaluate(Time.time * posSpeed.y + posPhase.y * PI) * pos.y, posCurve.Evaluate(Time.time * posSpeed.z + posPhase.z * PI) * pos.z);
+		Vector3 rotWobble = new Vector3(Mathf.Sin(Time.time * rotSpeed.x + rotPhase.x * PI) * rot.x + rotOffset.x, Mathf.Sin(Time.time * rotSpeed.y + rotPhase.y * PI) * rot.y + rotOffset.y, Mathf.Sin(Time.time * rotSpeed.z + rotPhase.z * PI) * rot.z + rotOffset.z);
 		if (localPos)
 		{
 			// Local position ignores initPos: the offset replaces the local position rather than
 			// adding to a start point.
-			base.transform.localPosition = vector;
+			transform.localPosition = posWobble;
 		}
 		else
 		{
 			// World mode adds the offset to the position captured on enable, so moving the object
 			// elsewhere needs ResetInitPos first.
-			base.transform.position = initPos + vector;
+			transform.position = initPos + posWobble;
 		}
 		if (localRot)
 		{
-			base.transform.localEulerAngles = vector2;
+			transform.localEulerAngles = rotWobble;
 		}
 		else
 		{
-			base.transform.eulerAngles = initRot + vector2;
+			transform.eulerAngles = initRot + rotWobble;
 		}
 	}
 }
