@@ -150,7 +150,7 @@ public class FishingRopeSim : MonoBehaviour
         {
             // f01 runs 0 to 1 along the rope; with 40 points, point 20 sits at about 0.51. Needs
             // at least two points or this divides by zero.
-            float f01 = (float)i / (float)(line.Count - 1);
+            float f01 = (float)i / (line.Count - 1);
             Vector3 pos = Vector3.LerpUnclamped(start.position, end.position, f01);
 
             float ropeShapeThrow = lineShapeYThrow.Evaluate(f01);

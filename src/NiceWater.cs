@@ -62,7 +62,7 @@ public class NiceWater : MonoBehaviour
         {
             // Runs from -1 up to just below 0, so waves fill negative Z; with 30 waves the first
             // is at -distanceZ.
-            float currentDist01 = ((float)i / (float)(waveCount)) - 1;
+            float currentDist01 = ((float)i / waveCount) - 1;
 
             float xOffset = Mathf.Sin(currentDist01 * Mathf.PI*2f* xOffsetFrequency) *xOffsetAmplitude;
 
